@@ -24,6 +24,14 @@ namespace Solredex.CC.MainService
         /// IndividualTask
         /// </summary>
         public const string CreateIndividualTask = "CREATE TABLE IndividualTask(ID INTEGER PRIMARY KEY AUTOINCREMENT,Title TEXT,IndividualTaskTime Datatime,Remarks TEXT)";
+        /// <summary>
+        /// MCC_REGION
+        /// </summary>
+        public const string CreateRegionTable = "CREATE TABLE MCC_REGION(REGION_ID INTEGER PRIMARY KEY,REGION_NAME TEXT,POSTCODE TEXT,PARENT_ID INTEGER,LEVEL INTEGER)";
+        /// <summary>
+        /// ProjectCacheGif
+        /// </summary>
+        public const string CreateProjectCacheGifTable = "CREATE TABLE ProjectCacheGif(ID INTEGER PRIMARY KEY AUTOINCREMENT,Name TEXT,Binarys BLOB)";
 
 
         private SQLiteProvider m_SqlProvider;

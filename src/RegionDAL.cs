@@ -25,7 +25,7 @@ namespace Solredex.CC.MainService
         /// </summary>
         public Solredex.CC.MainModel.RegionModel GetModel(int WM_ID)
         {
-            string sql = "select REGION_ID,REGION_NAME,POSTCODE,PARENT_ID,LEVEL  FROM  MCC_REGION where Id=" + WM_ID + " ";
+            string sql = "select REGION_ID,REGION_NAME,POSTCODE,PARENT_ID,LEVEL  FROM  MCC_REGION where REGION_ID=" + WM_ID + " ";
             Solredex.CC.MainModel.RegionModel model = null;
             IDataReader dataReader = m_SqlProvider.ExecuteReader(sql);
             try

@@ -140,12 +140,19 @@ namespace Solredex.CC.MainService
         {
             Solredex.CC.MainModel.RemindModel model = new Solredex.CC.MainModel.RemindModel();
 
-            string sql = "  select ID,Title,Type,Week,RemindTime,Remarks,SoundFileUrl,CreateTime,IsOpen  FROM  Remind  where (Type='2') AND (RemindTime between '" + dt + "' and '" + dt.Second + 50 + "') ";
-            sql = sql + " UNION  select ID,Title,Type,Week,RemindTime,Remarks,SoundFileUrl,CreateTime,IsOpen  FROM  Remind  where (Type='1') AND (time(RemindTime) between time('2012-06-29 10:10:00') and time('2012-06-29 10:10:00','+1 minute')) ";
-            sql = sql + " UNION  select ID,Title,Type,Week,RemindTime,Remarks,SoundFileUrl,CreateTime,IsOpen  FROM  Remind  where (Type='3') AND (time(RemindTime) between time('2012-06-29 10:10:00') and time('2012-06-29 10:10:00','+1 minute')) AND (Week & '16')";
+            string sql = "  select ID,Title,Type,Week,RemindTime,Remarks,SoundFileUrl,CreateTime,IsOpen  FROM  Remind  where (Type='2') AND (RemindTime between @Now and @Later) ";
+            sql = sql + " UNION  select ID,Title,Type,Week,RemindTime,Remarks,SoundFileUrl,CreateTime,IsOpen  FROM  Remind  where (Type='1') AND (time(RemindTime) between time(@Now) and time(@Now,'+1 minute')) ";
+            sql = sql + " UNION  select ID,Title,Type,Week,RemindTime,Remarks,SoundFileUrl,CreateTime,IsOpen  FROM  Remind  where (Type='3') AND (time(RemindTime) between time(@Now) and time(@Now,'+1 minute')) AND (Week & @Week)";
+            // Week: 周一1,周二2,周三4,周四8,周五16,周六32,周日64
+            int week = 1 << (((int)dt.DayOfWeek + 6) % 7);
+            SQLiteParameter[] parameters = {
+                new SQLiteParameter("@Now", dt.ToString("yyyy-MM-dd HH:mm:ss")),
+                new SQLiteParameter("@Later", dt.AddSeconds(50).ToString("yyyy-MM-dd HH:mm:ss")),
+                new SQLiteParameter("@Week", week)
+            };
 
             List<Solredex.CC.MainModel.RemindModel> List = new List<Solredex.CC.MainModel.RemindModel>();
-            using (IDataReader dataReader = m_SqlProvider.ExecuteReader(sql))
+            using (IDataReader dataReader = m_SqlProvider.ExecuteReader(sql, parameters))
             {
                 while (dataReader.Read())
                 {
