@@ -172,7 +172,7 @@ namespace Solredex.CC.MainService
             object ogid = dataReader["CarteID"];
             if (ogid != null && ogid != DBNull.Value)
             {
-                model.CarteID = int.Parse(ogid.ToString());
+                model.CarteID = long.Parse(ogid.ToString());
             }
             model.Carte = (byte[])dataReader["Carte"];
             return model;

@@ -170,13 +170,15 @@ namespace Solredex.CC.MainService.Tests
             Assert.Equal(1, dal.Add(new CarteInfoModel { CarteID = 10, Carte = new byte[] { 1 } }));
             dal.Add(new CarteInfoModel { CarteID = 20, Carte = new byte[] { 2 } });
             dal.Add(new CarteInfoModel { CarteID = 30, Carte = new byte[] { 3 } });
+            dal.Add(new CarteInfoModel { CarteID = 5000000000, Carte = new byte[] { 6 } });
+            Assert.Equal(5000000000, dal.GetModel(5000000000).CarteID);
 
             dal.Update(new CarteInfoModel { CarteID = 20, Carte = new byte[] { 4, 5 } });
             Assert.Equal(new byte[] { 4, 5 }, dal.GetModel(20).Carte);
             Assert.True(dal.IsExcete(10));
 
             dal.Delete(10);
-            Assert.Equal(new long[] { 20, 30 }, dal.GetListArray("").Select(c => c.CarteID).OrderBy(id => id));
+            Assert.Equal(new long[] { 20, 30, 5000000000 }, dal.GetListArray("").Select(c => c.CarteID).OrderBy(id => id));
             dal.DeleteAll();
             Assert.Empty(dal.GetListArray(""));
         }
