@@ -100,7 +100,6 @@ namespace Solredex.CC.MainService
         /// </summary>
         public List<Solredex.CC.MainModel.IndividualTaskModel> GetListArray(string strWhere)
         {
-            Solredex.CC.MainModel.RemindModel model = new Solredex.CC.MainModel.RemindModel();
             string sql = " select ID,Title,IndividualTaskTime,Remarks  FROM  IndividualTask ";
             if (strWhere.Trim() != "")
             {
@@ -129,7 +128,6 @@ namespace Solredex.CC.MainService
         /// </summary>
         public List<Solredex.CC.MainModel.IndividualTaskModel> GetListMonthDistinct(string strWhere)
         {
-            Solredex.CC.MainModel.RemindModel model = new Solredex.CC.MainModel.RemindModel();
             string sql = " select DISTINCT date(IndividualTaskTime) as IndividualTaskTime    FROM  IndividualTask   ";
             if (strWhere.Trim() != "")
             {
@@ -141,9 +139,9 @@ namespace Solredex.CC.MainService
             {
                 while (dataReader.Read())
                 {
-                    Solredex.CC.MainModel.IndividualTaskModel model1 = new Solredex.CC.MainModel.IndividualTaskModel();
-                    model1.IndividualTaskTime = DigitalConvert.ToDateTime(dataReader["IndividualTaskTime"].ToString());
-                    List.Add(model1);
+                    Solredex.CC.MainModel.IndividualTaskModel model = new Solredex.CC.MainModel.IndividualTaskModel();
+                    model.IndividualTaskTime = DigitalConvert.ToDateTime(dataReader["IndividualTaskTime"].ToString());
+                    List.Add(model);
                 }
             }
             return List;

@@ -108,7 +108,6 @@ namespace Solredex.CC.MainService
         /// </summary>
         public List<Solredex.CC.MainModel.LocalAccountInfoModel> GetListArray(string strWhere)
         {
-            Solredex.CC.MainModel.LocalAccountInfoModel model = new Solredex.CC.MainModel.LocalAccountInfoModel();
             string sql = " select ID,Account_ID,AccountInfo  FROM  LocalAccountInfo ";
             if (strWhere.Trim() != "")
             {

@@ -25,7 +25,6 @@ namespace Solredex.CC.MainService
             List<Solredex.CC.MainModel.ProjectCacheGifModel> List = new List<Solredex.CC.MainModel.ProjectCacheGifModel>();
             try
             {
-                Solredex.CC.MainModel.ProjectCacheGifModel model = new Solredex.CC.MainModel.ProjectCacheGifModel();
                 string sql = " select ID,Name,Binarys  FROM  ProjectCacheGif ";
                 if (strWhere.Trim() != "")
                 {

@@ -109,7 +109,6 @@ namespace Solredex.CC.MainService
         /// </summary>
         public List<Solredex.CC.MainModel.RemindModel> GetListArray(string strWhere)
         {
-            Solredex.CC.MainModel.RemindModel model = new Solredex.CC.MainModel.RemindModel();
             string sql = " select ID,Title,Type,Week,RemindTime,Remarks,SoundFileUrl,CreateTime,IsOpen  FROM  Remind ";
             if (strWhere.Trim() != "")
             {
@@ -138,8 +137,6 @@ namespace Solredex.CC.MainService
         /// <returns></returns>
         public List<Solredex.CC.MainModel.RemindModel> GetListArray(DateTime dt)
         {
-            Solredex.CC.MainModel.RemindModel model = new Solredex.CC.MainModel.RemindModel();
-
             string sql = "  select ID,Title,Type,Week,RemindTime,Remarks,SoundFileUrl,CreateTime,IsOpen  FROM  Remind  where (Type='2') AND (RemindTime between @Now and @Later) ";
             sql = sql + " UNION  select ID,Title,Type,Week,RemindTime,Remarks,SoundFileUrl,CreateTime,IsOpen  FROM  Remind  where (Type='1') AND (time(RemindTime) between time(@Now) and time(@Now,'+1 minute')) ";
             sql = sql + " UNION  select ID,Title,Type,Week,RemindTime,Remarks,SoundFileUrl,CreateTime,IsOpen  FROM  Remind  where (Type='3') AND (time(RemindTime) between time(@Now) and time(@Now,'+1 minute')) AND (Week & @Week)";

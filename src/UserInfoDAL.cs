@@ -139,7 +139,6 @@ namespace Solredex.CC.MainService
         /// </summary>
         public List<Solredex.CC.MainModel.CarteInfoModel> GetListArray(string strWhere)
         {
-            Solredex.CC.MainModel.CarteInfoModel model = new Solredex.CC.MainModel.CarteInfoModel();
             string sql = " select CarteID,Carte  FROM  UserInfo ";
             if (strWhere.Trim() != "")
             {
