@@ -15,7 +15,6 @@ namespace Solredex.CC.MainService
     public class UserInfoDAL
     {
         private SQLiteProvider m_SqlProvider;
-        private SQLiteHelpers m_SqlHelper;
         public UserInfoDAL(String path)
         {
             m_SqlProvider=new SQLiteProvider ("Data Source=" + path + ";FailIfMissing=false; ");
